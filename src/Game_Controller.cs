@@ -133,6 +133,7 @@ public class Game_Controller : MonoBehaviour
                                 // still passes to PLAYER2 and the turn text is set again after a
                                 // draw.
                                 buttonEnabled = false;
+                                flag2 = true;
                             }
                             //プレイヤー変更
                             currentPlayer = PLAYER2;
@@ -171,6 +172,7 @@ public class Game_Controller : MonoBehaviour
                                 winner.text = Draw;
                                 turn.text = null;
                                 buttonEnabled = false;
+                                flag2 = true;
                                 // Returning keeps the turn text empty after a draw.
                                 return;
                             }
