@@ -133,7 +133,6 @@ public class Game_Controller : MonoBehaviour
                                 // still passes to PLAYER2 and the turn text is set again after a
                                 // draw.
                                 buttonEnabled = false;
-                                flag2 = true;
                             }
                             //プレイヤー変更
                             currentPlayer = PLAYER2;
@@ -172,7 +171,6 @@ public class Game_Controller : MonoBehaviour
                                 winner.text = Draw;
                                 turn.text = null;
                                 buttonEnabled = false;
-                                flag2 = true;
                                 // Returning keeps the turn text empty after a draw.
                                 return;
                             }
@@ -307,6 +305,7 @@ public class Game_Controller : MonoBehaviour
             }
         }
         //マスに石が置かれたマスしかない場合はドロー
+        flag2 = true;
         return true;
     }
 

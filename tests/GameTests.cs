@@ -6,7 +6,7 @@ using Xunit;
 public class GameTests
 {
     const string EmptyGame = "Turn Player1\n.......\n.......\n.......\n.......\n.......\n.......\n";
-    const string DrawnGame = "start 6 5 6 1 7 3 5 6 6 1 5 2 2 1 5 6 7 6 4 2 2 3 3 7 3 7 7 4 7 3 1 4 1 4 4 5 4 2 5 3 2 1";
+    static readonly string DrawnGame = "start 6 5 6 1 7 3 5 6 6 1 5 2 2 1 5 6 7 6 4 2 2 3 3 7 3 7 7 4 7 3 1 4 1 4 4 5 4 2 5 3 2 1".Replace(' ', '\n');
 
     /// <summary>Plays the lines through the start and returns what it printed.</summary>
     static string Play(string input)
@@ -61,7 +61,7 @@ public class GameTests
     [Fact]
     public void AFullBoardWithNoFourIsADraw()
     {
-        var screen = LastScreen(DrawnGame.Replace(' ', '\n'));
+        var screen = LastScreen(DrawnGame);
         Assert.StartsWith("Draw\n", screen);
         Assert.DoesNotContain("Turn", screen);
     }
@@ -70,7 +70,7 @@ public class GameTests
     public void AClickAfterAWinOrADrawOrRestartGoesBackToTheTitle()
     {
         Assert.Equal("START\n", LastScreen("start\n1\n1\n2\n2\n3\n3\n4\n5"));
-        Assert.Equal("START\n", LastScreen(DrawnGame.Replace(' ', '\n') + "\n5"));
+        Assert.Equal("START\n", LastScreen(DrawnGame + "\n5"));
         Assert.Equal("START\n", LastScreen("start\n1\n2\nrestart"));
         Assert.Equal(EmptyGame, LastScreen("start\n1\n2\nrestart\nstart"));
     }
