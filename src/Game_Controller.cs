@@ -48,7 +48,7 @@ public class Game_Controller : MonoBehaviour
     const string Draw = "Draw";
 
     //勝利演出用フラグ
-    bool flag2 = false;
+    bool gameOver = false;
 
 
     // Start is called before the first frame update
@@ -66,7 +66,7 @@ public class Game_Controller : MonoBehaviour
     void Update()
     {
         //勝利後のクリックでタイトルへ戻る
-        if (Input.GetMouseButtonDown(0) && flag2)
+        if (Input.GetMouseButtonDown(0) && gameOver)
         {
             OnRestart();
         }
@@ -74,7 +74,7 @@ public class Game_Controller : MonoBehaviour
         //エラー対策
         //クリックして一定時間ボタン反応しない（連打対策）
         //勝ったらこの処理しない
-        if (Input.GetMouseButtonDown(0) && flag2 == false)
+        if (Input.GetMouseButtonDown(0) && gameOver == false)
         {
             //ボタン反応しない条件分岐
             if (!buttonEnabled)
@@ -270,7 +270,7 @@ public class Game_Controller : MonoBehaviour
             if (stoneCount[i] + stoneCount[i + 4] >= 3)
             {
                 //勝敗判定呼び出しフラグ
-                flag2 = true;
+                gameOver = true;
                 return true;
             }
         }
@@ -305,7 +305,7 @@ public class Game_Controller : MonoBehaviour
             }
         }
         //マスに石が置かれたマスしかない場合はドロー
-        flag2 = true;
+        gameOver = true;
         return true;
     }
 
