@@ -16,7 +16,7 @@ public class Game_Controller : MonoBehaviour
     /// <summary>
     /// Per-column fill height, which is also the row index the next stone in that column lands in.
     /// </summary>
-    int[] array = new int[7];
+    int[] columnHeights = new int[7];
     const int PLAYER1 = 1;
     /// <summary>
     /// Player values are 1 and -1 so neither can equal EMPTY (0) in squares.
@@ -96,11 +96,11 @@ public class Game_Controller : MonoBehaviour
                 if (i >= 1 && i <= 7 && squares[5, i - 1] == 0)
                 {
                     // Both branches place the stone at the column's current height and then raise
-                    // the height, so array[i - 1] - 1 afterwards is the row just filled.
+                    // the height, so columnHeights[i - 1] - 1 afterwards is the row just filled.
                     if (currentPlayer == PLAYER1)
                     {
-                        squares[array[i - 1], i - 1] = PLAYER1;
-                        array[i - 1]++;
+                        squares[columnHeights[i - 1], i - 1] = PLAYER1;
+                        columnHeights[i - 1]++;
                         GameObject Stone_P1 = Instantiate(Stone_Player1);
                         Vector3 pos = Stone_P1.transform.position;
                         // The column's board index is i - 1, but the stone spawns at world x = i,
@@ -113,7 +113,7 @@ public class Game_Controller : MonoBehaviour
                         //音を鳴らす
                         audioSource.PlayOneShot(sound1);
                         //勝利判定
-                        if (CheckStone(PLAYER1, i - 1, array[i - 1] - 1))
+                        if (CheckStone(PLAYER1, i - 1, columnHeights[i - 1] - 1))
                         {
                             Debug.Log(player1Victory);
                             //勝利演出
@@ -142,8 +142,8 @@ public class Game_Controller : MonoBehaviour
                     }
                     else if (currentPlayer == PLAYER2)
                     {
-                        squares[array[i - 1], i - 1] = PLAYER2;
-                        array[i - 1]++;
+                        squares[columnHeights[i - 1], i - 1] = PLAYER2;
+                        columnHeights[i - 1]++;
                         GameObject Stone_P2 = Instantiate(Stone_Player2);
                         Vector3 pos = Stone_P2.transform.position;
                         pos.x = i;
@@ -153,8 +153,8 @@ public class Game_Controller : MonoBehaviour
                         //音を鳴らす
                         audioSource.PlayOneShot(sound1);
                         // Row and column come from the updated height: after the third stone in
-                        // column 0, array[0] is 3 and the check runs at (x 0, y 2).
-                        if (CheckStone(PLAYER2, i - 1, array[i - 1] - 1))
+                        // column 0, columnHeights[0] is 3 and the check runs at (x 0, y 2).
+                        if (CheckStone(PLAYER2, i - 1, columnHeights[i - 1] - 1))
                         {
                             Debug.Log(player2Victory);
                             //勝利演出
@@ -195,7 +195,7 @@ public class Game_Controller : MonoBehaviour
         }
         for (int i = 0; i < 7; i++)
         {
-            array[i] = 0;
+            columnHeights[i] = 0;
         }
     }
 
@@ -211,7 +211,7 @@ public class Game_Controller : MonoBehaviour
         }
         for (int i = 0; i < 7; i++)
         {
-            Debug.Log("i=(" + i + ")=" + array[i]);
+            Debug.Log("i=(" + i + ")=" + columnHeights[i]);
         }
     }
 
