@@ -23,7 +23,7 @@ public class Game_Controller : MonoBehaviour
     /// </summary>
     const int PLAYER2 = -1;
     //先行playr1
-    int currentPlayer = 1;
+    int currentPlayer = PLAYER1;
 
     public GameObject Stone_Player1;
     public GameObject Stone_Player2;
@@ -93,7 +93,7 @@ public class Game_Controller : MonoBehaviour
                 //当たったところのx座標を数値化
                 int i = (int)hit.collider.gameObject.transform.position.x;
                 //x座標は1<=i<=7が有効盤面上值
-                if (i >= 1 && i <= 7 && squares[5, i - 1] == 0)
+                if (i >= 1 && i <= 7 && squares[5, i - 1] == EMPTY)
                 {
                     // Both branches place the stone at the column's current height and then raise
                     // the height, so columnHeights[i - 1] - 1 afterwards is the row just filled.
